@@ -1,0 +1,63 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Keeps one vehicle active, with its controller enabled and the camera following it.
+/// </summary>
+public class VehicleManager : MonoBehaviour
+{
+
+    public RCCCamManager1 ManageCamera;
+    public List<GameObject> vehicles;
+    public List<RCCCarControllerV2> VehicleRef;
+
+    public int vehicleNum;
+    public int m_currentVehicleIdx;
+
+    public virtual void Awake()
+    {
+        // Forces a garbage collection when the manager loads.
+        GC.Collect();
+    }
+
+    public void GameStart()
+    {
+        // An index outside the list leaves every vehicle as it was.
+        if (m_currentVehicleIdx < vehicles.Count)
+        {
+            foreach (RCCCarControllerV2 item in VehicleRef)
+            {
+                item.GetComponent<RCCCarControllerV2>().enabled = false;
+            }
+            foreach (GameObject item in vehicles)
+            {
+                item.gameObject.SetActive(false);
+            }
+
+            vehicles[m_currentVehicleIdx].SetActive(true);
+
+            ManageCamera.target = vehicles[m_currentVehicleIdx].transform;
+
+            VehicleRef[m_currentVehicleIdx].GetComponent<RCCCarControllerV2>().enabled = true;
+        }
+    }
+
+    public void SelectVehicle(int vehicleIdx)
+    {
+        // An index equal to the count passes this check.
+        if (vehicleIdx > vehicles.Count)
+        {
+            return;
+        }
+        if (vehicleIdx >= 0)
+        {
+            // The camera and controller go to the vehicle selected before this call; the new index
+            // is only stored afterwards.
+            ManageCamera.target = vehicles[m_currentVehicleIdx].transform;
+            VehicleRef[m_currentVehicleIdx].GetComponent<RCCCarControllerV2>().enabled = true;
+        }
+
+        m_currentVehicleIdx = vehicleIdx;
+    }
+}

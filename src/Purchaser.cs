@@ -450,6 +450,16 @@ public class Purchaser : MonoBehaviour, IStoreListener
                 UIManager.Instance.IAPSuccessState(true);
                
             }
+            // A consumable product has been purchased by this user.
+            else if (String.Equals(args.purchasedProduct.definition.id, kProductIDCoins15Consumable, StringComparison.Ordinal))
+            {
+                Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
+                PlayerPrefs.SetInt("BuyBus3", 1);
+                PlayerPrefs.SetInt("Bus6", 1);
+                MissionManager.instance.IAPBuyCheck();
+
+                UIManager.Instance.IAPSuccessState(true);
+            }
             // Or ... an unknown product has been purchased by this user.
             else
             {

@@ -377,13 +377,13 @@ public class MissionManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Uses truck as set by the most recent SelectBus or LevelSave call, so this must follow a
-    /// garage selection.
+    /// Saves the bus at the current garage index as owned: index 0 is "Bus1". The key comes from
+    /// the index, as truck may hold a level key that LevelSave left there.
     /// </summary>
     public void SaveBuy()
     { //Cash Buy and All Done => Special Bus is Not Available Buy here Use OTA
         if (DebugOn) { Debug.Log("Selected Pref = " + truck); }
-        PlayerPrefs.SetInt(truck, 1);
+        PlayerPrefs.SetInt("Bus" + (VManager.m_currentVehicleIdx + 1), 1);
         BuyBus(VManager.m_currentVehicleIdx);
 
     }

@@ -44,7 +44,7 @@ public static class Scenes
         Add<ShowRewardedVideoScript>("ShowRewardedVideoScript");
         BuildCamera(mission, vehicles);
         BuildBuses(mission, vehicles, home);
-        BuildLevels(mission);
+        BuildLevels(mission, home);
         BuildUI(mission, ui, home);
         if (home)
         {
@@ -141,30 +141,29 @@ public static class Scenes
         return last;
     }
 
-    static void BuildLevels(MissionManager mission)
+    // Home only reads the missions' count and the stops; the play scene has the level world.
+    static void BuildLevels(MissionManager mission, bool home)
     {
         GameLevels levels = new GameLevels { MissionIndex = new Missions[3] };
         for (int i = 0; i < 3; i++)
         {
             Vector3 at = new Vector3(i * 1000, 0, 0);
-            mission.Levels.Add(Obj("Level" + (i + 1), at, null, false));
-            mission.SpawnPoint.Add(Obj("SpawnPoint" + (i + 1), at));
             mission.StopPassanger.Add(Obj("StopPassanger" + (i + 1), at + new Vector3(8, 0, 30), null, false));
-            levels.MissionIndex[i] = new Missions
+            levels.MissionIndex[i] = new Missions { KeyIndex = i, ExpPoints = 50 * (i + 1), CashPoints = 150 * (i + 1), Timers = 60 + 30 * i, Passenger = "5", Distance = "60 m" };
+            if (!home)
             {
-                PickUpPoint = Obj("PickUpPoint" + (i + 1), at + new Vector3(0, 0, 30)).transform,
-                DropPoint = Obj("DropPoint" + (i + 1), at + new Vector3(0, 0, 90)).transform,
-                KeyIndex = i,
-                ExpPoints = 50 * (i + 1),
-                CashPoints = 150 * (i + 1),
-                Timers = 60 + 30 * i,
-                Passenger = "5",
-                Distance = "60 m"
-            };
+                mission.Levels.Add(Obj("Level" + (i + 1), at, null, false));
+                mission.SpawnPoint.Add(Obj("SpawnPoint" + (i + 1), at));
+                levels.MissionIndex[i].PickUpPoint = Obj("PickUpPoint" + (i + 1), at + new Vector3(0, 0, 30)).transform;
+                levels.MissionIndex[i].DropPoint = Obj("DropPoint" + (i + 1), at + new Vector3(0, 0, 90)).transform;
+            }
         }
         mission.GMissionLevels.Add(levels);
-        mission.PickPrefeb = Marker("PickMarker", "Pick");
-        mission.DropPrefeb = Marker("DropMarker", "Drop");
+        if (!home)
+        {
+            mission.PickPrefeb = Marker("PickMarker", "Pick");
+            mission.DropPrefeb = Marker("DropMarker", "Drop");
+        }
     }
 
     static GameObject Marker(string name, string tag)

@@ -1,6 +1,7 @@
 // The rules, branches and error paths that the jobs rest on.
 using System;
 using System.Linq;
+using System.Threading;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
@@ -182,11 +183,15 @@ public class RuleTests : GameTest
     [Fact]
     public void TheOfferCountsDownFromItsSavedStart()
     {
+        while (DateTime.Now.Millisecond > 300)
+        {
+            Thread.Sleep(10); // the saved start keeps whole seconds only
+        }
         PlayerPrefs.SetInt("OFFER_AVAIL", 1);
         PlayerPrefs.SetInt("OFFER_DUR", 12);
         PlayerPrefs.SetString("OFFER_START", DateTime.Now.Subtract(new TimeSpan(1, 15, 20)).ToString());
         Start("wait 0.02");
-        Assert.Matches("^10:44:3[89]$", Text("SpacialOfferTime"));
+        Assert.Equal("10:44:39", Text("SpacialOfferTime"));
     }
 
     [Fact]

@@ -50,11 +50,6 @@ namespace UnityEngine
             return id;
         }
 
-        public override string ToString()
-        {
-            return name;
-        }
-
         internal Object Clone()
         {
             return (Object)MemberwiseClone();

@@ -123,7 +123,6 @@ namespace UnityEngine
     {
         OSXPlayer = 1,
         IPhonePlayer = 8,
-        Android = 11,
         LinuxPlayer = 13
     }
 

@@ -68,6 +68,12 @@ public static class Commands
     // Taps a button wired to a public method of the scene's script, the overload the argument fits.
     static void Click(string target, string argument)
     {
+        if (Scenes.Wired.TryGetValue(target + (argument == null ? "" : " " + argument), out Button button)
+            && !(button.interactable && button.enabled && button.gameObject.activeInHierarchy))
+        {
+            Console.WriteLine(button.name + " is greyed out: the tap does nothing");
+            return;
+        }
         int dot = target.LastIndexOf('.');
         string typeName = target.Substring(0, Math.Max(dot, 0));
         Component script = Engine.Objects.OrderBy(go => !go.activeInHierarchy)

@@ -14,6 +14,9 @@ public static class Scenes
     // The prompts that "show" lists while they are up.
     public static readonly List<GameObject> Prompts = new List<GameObject>();
 
+    // The buttons whose taps are known, by "<Type>.<Method> [arg]": a greyed or hidden one doesn't answer.
+    public static readonly Dictionary<string, Button> Wired = new Dictionary<string, Button>();
+
     // Named by what the code shows on each index of UIManager.PanelList.
     static readonly string[] PanelNames =
     {
@@ -30,6 +33,7 @@ public static class Scenes
     static void Build(bool home)
     {
         Prompts.Clear();
+        Wired.Clear();
         MissionManager mission = Add<MissionManager>("MissionManager");
         UIManager ui = Add<UIManager>("UIManager");
         VehicleManager vehicles = Add<VehicleManager>("VehicleManager");
@@ -224,8 +228,8 @@ public static class Scenes
         ui.VersionText = Label("Version");
         ui.m_Text = Label("LoadingProgress");
 
-        ui.NextGPage = Add<Button>("NextPageButton");
-        ui.PrevGPage = Add<Button>("PrevPageButton");
+        ui.NextGPage = Wire(Add<Button>("NextPageButton"), "MissionManager.NextVehicle");
+        ui.PrevGPage = Wire(Add<Button>("PrevPageButton"), "MissionManager.PrevVehicle");
         ui.GarageNext = Obj("GarageNextButton", Vector3.zero);
         ui.GarageBuy = Obj("GarageBuyButton", Vector3.zero);
         ui.IAPButton = new[] { Obj("GarageIAPButton1", Vector3.zero), Obj("GarageIAPButton2", Vector3.zero) };
@@ -236,11 +240,17 @@ public static class Scenes
             ui.IAPButtonsObject[i] = Add<Button>("IAPButton" + i).gameObject;
             ui.IAPButtonsObject[i].AddComponent<Image>();
         }
+        if (home)
+        {
+            Wire(ui.IAPButtonsObject[5].GetComponent<Button>(), "Purchaser.BuyCoins7"); //--Remove ads
+            Wire(ui.IAPButtonsObject[7].GetComponent<Button>(), "Purchaser.BuyCoins9"); //--2x reward
+            Wire(ui.IAPButtonsObject[9].GetComponent<Button>(), "Purchaser.BuyCoins8"); //--Full unlock
+        }
         ui.LevelButton = new Button[3];
         ui.LevelLock = new GameObject[3];
         for (int i = 0; i < 3; i++)
         {
-            ui.LevelButton[i] = Add<Button>("LevelButton" + (i + 1));
+            ui.LevelButton[i] = Wire(Add<Button>("LevelButton" + (i + 1)), "MissionManager.SelectLevel " + i);
             ui.LevelLock[i] = Obj("LevelLock" + (i + 1), Vector3.zero, ui.LevelButton[i].transform);
         }
         ui.PowerBar = Obj("PowerBar", Vector3.zero).transform;
@@ -281,7 +291,7 @@ public static class Scenes
         mission.UnlockEverythingPromp = Prompt("UnlockEverythingPrompt", home);
         mission.UnlockAllLevelPromp = Prompt("UnlockAllLevelPrompt", home);
         mission.UnlockAllBusPromp = Prompt("UnlockAllBusPrompt", home);
-        mission.FreeModeHideObject.Add(Add<Button>("FreeModeButton").gameObject);
+        mission.FreeModeHideObject.Add(Wire(Add<Button>("FreeModeButton"), "MissionManager.FreeMode").gameObject);
         mission.FreeModeHideObject.Add(Obj("FreeModeBadge", Vector3.zero));
         mission.CGear = Toggle("Gear");
         mission.BGSound = Add<AudioSource>("BackgroundMusic");
@@ -329,6 +339,12 @@ public static class Scenes
     static T Add<T>(string name) where T : Component
     {
         return Obj(name, Vector3.zero).AddComponent<T>();
+    }
+
+    static Button Wire(Button button, string click)
+    {
+        Wired[click] = button;
+        return button;
     }
 
     static GameObject Prompt(string name, bool active)

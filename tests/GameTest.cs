@@ -32,7 +32,7 @@ public abstract class GameTest : IDisposable
     // A level of the play scene, saying no to the free-coin ad.
     protected void StartLevel(int level)
     {
-        Start("click MissionManager.SelectLevel " + level, "click UIManager.FreeCoinPromptActive false", "wait 1.5");
+        Start("wait 0.02", "click MissionManager.SelectLevel " + level, "click UIManager.FreeCoinPromptActive false", "wait 1.5");
     }
 
     // Level 1: on to the pick marker, passengers on, to the drop marker, passengers off.

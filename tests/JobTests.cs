@@ -76,8 +76,9 @@ public class JobTests : GameTest
         Assert.Contains("payment for remove_ads declined", Log);
         Assert.True(Find<Button>("IAPButton5").interactable);
         Buy("remove_ads");
-        Assert.False(Find<Button>("IAPButton5").interactable);
         Assert.False(Find<Button>("IAPButton4").enabled);
+        Run("click Purchaser.BuyCoins7");
+        Assert.Contains("IAPButton5 is greyed out", Log);
         Buy("unlock_game");
         Assert.False(Active("IAPButton0"));
         Assert.False(Active("IAPButton3"));
@@ -91,7 +92,8 @@ public class JobTests : GameTest
     [Fact]
     public void Job06_SelectingALevelLoadsItAfterTheFreeCoinPrompt()
     {
-        Start("click MissionManager.SelectLevel 1");
+        PlayerPrefs.SetInt("Level1", 1);
+        Start("wait 0.02", "click MissionManager.SelectLevel 1");
         Assert.True(Active("FreeCoinPrompt"));
         Run("click UIManager.FreeCoinPromptActive true", "wait 0.04");
         Assert.Equal(700, Mission.GameCurrency);
@@ -105,10 +107,11 @@ public class JobTests : GameTest
     [Fact]
     public void Job07_LevelLocksOpenLevelByLevelOrAllAtOnce()
     {
-        Start("wait 0.02");
+        Start("wait 0.02", "click MissionManager.SelectLevel 1");
         Assert.False(Active("LevelLock1"));
         Assert.True(Active("LevelLock2"));
-        Assert.False(Find<Button>("LevelButton2").interactable);
+        Assert.Contains("LevelButton2 is greyed out", Log);
+        Assert.False(Active("FreeCoinPrompt"));
         Run("click MissionManager.LevelSave false");
         Assert.Equal(1, PlayerPrefs.GetInt("Level1"));
         Assert.False(Active("LevelLock2"));
@@ -229,7 +232,8 @@ public class JobTests : GameTest
     [Fact]
     public void Job16_ALevelStartsAtItsSpawnPoint()
     {
-        Start("click MissionManager.SelectLevel 2", "click UIManager.FreeCoinPromptActive false", "wait 0.3");
+        PlayerPrefs.SetInt("Level2", 1);
+        Start("wait 0.02", "click MissionManager.SelectLevel 2", "click UIManager.FreeCoinPromptActive false", "wait 0.3");
         Assert.Equal(new[] { "LoadingPanel" }, Panels);
         Run("wait 1");
         Assert.Equal(new[] { "GamePanel" }, Panels);

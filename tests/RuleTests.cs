@@ -45,6 +45,7 @@ public class RuleTests : GameTest
     [Fact]
     public void TheTimerShowsMinutesAndSecondsAndCountsTheTimeTaken()
     {
+        PlayerPrefs.SetInt("Level2", 1);
         StartLevel(2);
         Run("move Bus1 2000 0 30", "wait 0.02");
         Assert.Equal("01 : 59", Text("TimeCountDown"));
@@ -129,6 +130,7 @@ public class RuleTests : GameTest
     public void RemoveAdsSkipsTheFreeCoinPromptAndTheFreeModeAd()
     {
         PlayerPrefs.SetInt("RemoveAds", 1);
+        PlayerPrefs.SetInt("Level1", 1);
         Start("wait 0.02", "click MissionManager.SelectLevel 1");
         Assert.False(Active("FreeCoinPrompt"));
         Run("wait 0.2", "click MissionManager.Restart", "wait 0.2", "click MissionManager.FreeMode", "wait 0.2");

@@ -240,6 +240,7 @@ public static class Scenes
             ui.IAPButtonsObject[i] = Add<Button>("IAPButton" + i).gameObject;
             ui.IAPButtonsObject[i].AddComponent<Image>();
         }
+        Wire(ui.IAPButtonsObject[16].GetComponent<Button>(), "MissionManager.DoubleReward");
         if (home)
         {
             Wire(ui.IAPButtonsObject[5].GetComponent<Button>(), "Purchaser.BuyCoins7"); //--Remove ads

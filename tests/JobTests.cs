@@ -336,7 +336,8 @@ public class JobTests : GameTest
     {
         StartLevel(0);
         CompleteMission();
-        Run("click MissionManager.DoubleReward");
+        Run("click MissionManager.DoubleReward", "click MissionManager.DoubleReward");
+        Assert.Contains("IAPButton16 is greyed out", Log);
         Assert.Equal("550 X 2", Text("TotalCash"));
         Assert.Equal(1025, Mission.GameCurrency);
         Assert.False(Find<Button>("IAPButton16").interactable);

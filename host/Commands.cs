@@ -57,7 +57,7 @@ public static class Commands
                     break;
             }
         }
-        catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException || e is MissingMemberException)
+        catch (Exception e)
         {
             Console.WriteLine("Can't do \"" + line + "\": " + e.Message);
         }

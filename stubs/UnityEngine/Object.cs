@@ -225,7 +225,7 @@ namespace UnityEngine
         {
             foreach (RequireComponent require in type.GetCustomAttributes<RequireComponent>(true))
             {
-                if (GetComponent<Component>(require.m_Type) == null)
+                if (!components.Exists(c => require.m_Type.IsInstanceOfType(c)))
                 {
                     AddComponent(require.m_Type);
                 }
@@ -238,11 +238,6 @@ namespace UnityEngine
                 Engine.Refresh(behaviour);
             }
             return component;
-        }
-
-        T GetComponent<T>(Type type) where T : Component
-        {
-            return (T)components.Find(c => type.IsInstanceOfType(c));
         }
     }
 

@@ -42,7 +42,7 @@ public static class Commands
                     Find(words[1]).GetComponent<Rigidbody>().velocity = Vector(words);
                     break;
                 case "ad":
-                    Advertisement.Viewer = words[1] == "none" ? (ShowResult?)null : Enum.Parse<ShowResult>(words[1], true);
+                    SetViewer(words[1]);
                     break;
                 case "gizmos":
                     Engine.DrawGizmos();
@@ -65,11 +65,22 @@ public static class Commands
         return !Engine.QuitRequested;
     }
 
-    // Taps a button wired to a public method of the scene's script, the overload the argument fits.
+    // What the player does with the ads from now on: finished, skipped, failed or none (no ad ready).
+    public static void SetViewer(string viewer)
+    {
+        Advertisement.Viewer = viewer == "none" ? (ShowResult?)null : Enum.Parse<ShowResult>(viewer, true);
+    }
+
+    // Taps the scene's button wired to that public method of its script, the overload the argument fits.
     static void Click(string target, string argument)
     {
-        if (Scenes.Wired.TryGetValue(target + (argument == null ? "" : " " + argument), out Button button)
-            && !(button.interactable && button.enabled && button.gameObject.activeInHierarchy))
+        string click = target + (argument == null ? "" : " " + argument);
+        if (!Scenes.Wired.TryGetValue(click, out Button button))
+        {
+            Console.WriteLine("Scene " + Engine.ActiveScene + " has no button for " + click);
+            return;
+        }
+        if (!(button.interactable && button.enabled && button.gameObject.activeInHierarchy))
         {
             Console.WriteLine(button.name + " is greyed out: the tap does nothing");
             return;

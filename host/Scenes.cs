@@ -1,6 +1,7 @@
 // Builds the game's two scenes in code: the part that Unity's scene files and inspector do. Each
 // object is one that a script's field or index reads, with the values the code implies.
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using DG.Tweening;
 using UnityEngine;
@@ -14,8 +15,29 @@ public static class Scenes
     // The prompts that "show" lists while they are up.
     public static readonly List<GameObject> Prompts = new List<GameObject>();
 
-    // The buttons whose taps are known, by "<Type>.<Method> [arg]": a greyed or hidden one doesn't answer.
+    // The scene's buttons, by the handler they call, "<Type>.<Method> [arg]": only these answer a
+    // tap, and a greyed or hidden one doesn't.
     public static readonly Dictionary<string, Button> Wired = new Dictionary<string, Button>();
+
+    // The handlers a player taps, with the arguments their inspectors give (one button for each);
+    // those whose button the code reads are wired where it is made.
+    static readonly string[] Taps =
+    {
+        "MissionManager.NextLevel", "MissionManager.PrevLevel", "MissionManager.Retry", "MissionManager.Restart",
+        "MissionManager.LoadGarage", "MissionManager.GameExit", "MissionManager.GamePause", "MissionManager.BuyByCash",
+        "MissionManager.BuyByStore", "MissionManager.ContinueHealth", "MissionManager.ContinueTime",
+        "MissionManager.LastPointUpdate", "MissionManager.PassangerBoardOn", "MissionManager.SetGear", "MissionManager.PlayHorn",
+        "MissionManager.SoundTurn true false", "MissionManager.MusicTurn true false", "MissionManager.ResetSaveData",
+        "MissionManager.CrossButton", "MissionManager.ModeClick", "MissionManager.ActivateBus", "MissionManager.Unload",
+        "UIManager.SetPanel 0 1 2 3 4 5 6 7 8 9 10 11 12 13 14 15 16 17 18 19 20 21 22",
+        "UIManager.SetPanel GamePanel Pause Complete Loading Crashed Labourkill Passkill Comfort Escape Escape1 Info GameOption Spacial Pick DoorOpen Drop DoorClose DropBoard Boarded",
+        "UIManager.VisitPanel 0 1 2 3 4 5 6 7 8 9 10 11 12 13 14 15 16 17 18 19 20 21 22",
+        "UIManager.SetControls", "UIManager.SetControls 0 1", "UIManager.FreeCoinPromptActive true false",
+        "UIManager.IAPSuccessState false", "UIManager.EarnPromptState false", "UIManager.EarnFreeState true false",
+        "UIManager.NoAdPromptActive", "Purchaser.RestorePurchases", "UnityAdsExample.buttonIndexShow 0 1 2 3 4 5 6",
+        "UnityAdsExample.SkipableVideo", "ShowInterstitialScript.ShowInterstitialButtonClicked",
+        "ShowRewardedVideoScript.ShowRewardedVideoButtonClicked", "RealTimeCounts.SpacialOfferPrompt true false"
+    };
 
     // Named by what the code shows on each index of UIManager.PanelList.
     static readonly string[] PanelNames =
@@ -53,10 +75,32 @@ public static class Scenes
         if (home)
         {
             Add<SpleshPrompt>("SpleshPrompt").splashScreen = Prompt("SplashScreen", false);
+            WireTaps("SpleshPrompt.Nothanks", "SpleshPrompt.Yes_sure");
         }
         else
         {
             BuildPlay(mission);
+        }
+        for (int i = 1; i <= 15; i++)
+        {
+            WireTaps("Purchaser.BuyCoins" + i);
+        }
+        WireTaps(Taps);
+    }
+
+    // A button for each "<Type>.<Method> [arg ...]" that has none yet, one for each argument.
+    static void WireTaps(params string[] taps)
+    {
+        foreach (string tap in taps)
+        {
+            string[] words = tap.Split(' ');
+            foreach (string click in words.Length == 1 ? words : words.Skip(1).Select(arg => words[0] + " " + arg))
+            {
+                if (!Wired.ContainsKey(click))
+                {
+                    Wire(Add<Button>(click), click);
+                }
+            }
         }
     }
 
@@ -273,9 +317,9 @@ public static class Scenes
         ui.EarnPrompt = Prompt("EarnPrompt", false);
         ui.IAPSuccess = Prompt("IAPSuccessPrompt", false);
         ui.EarnFree = Prompt("EarnFreePrompt", false);
-        ui.EarnFree1 = Add<Button>("EarnFreeButton1");
-        ui.EarnFree2 = Add<Button>("EarnFreeButton2");
-        ui.EarnFree3 = Add<Button>("EarnFreeButton3");
+        ui.EarnFree1 = Wire(Add<Button>("EarnFreeButton1"), "UIManager.EarnFreeSubs 1");
+        ui.EarnFree2 = Wire(Add<Button>("EarnFreeButton2"), "UIManager.EarnFreeSubs 2");
+        ui.EarnFree3 = Wire(Add<Button>("EarnFreeButton3"), "UIManager.EarnFreeSubs 3");
         ui.Coin1 = 100;
         ui.Coin2 = 200;
         ui.Coin3 = 300;

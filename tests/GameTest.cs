@@ -22,17 +22,18 @@ public abstract class GameTest : IDisposable
         Scenes.Register();
     }
 
-    // Loads HomeStart with the saves the test has set, then plays the commands.
+    // Loads HomeStart with the saves the test has set and runs its first frame, then plays the commands.
     protected void Start(params string[] commands)
     {
         Engine.LoadScene(Scenes.Home);
+        Engine.Frame();
         Run(commands);
     }
 
     // A level of the play scene, saying no to the free-coin ad.
     protected void StartLevel(int level)
     {
-        Start("wait 0.02", "click MissionManager.SelectLevel " + level, "click UIManager.FreeCoinPromptActive false", "wait 1.5");
+        Start("click MissionManager.SelectLevel " + level, "click UIManager.FreeCoinPromptActive false", "wait 1.5");
     }
 
     // Level 1: on to the pick marker, passengers on, to the drop marker, passengers off.

@@ -11,7 +11,8 @@ public class JobTests : GameTest
     public void Job01_SplashShowsOnceARunAndClosesAfterTenSeconds()
     {
         SpleshPrompt.startup = false;
-        Start("ad none", "wait 9.5");
+        Commands.SetViewer("none"); //--As "--ad none" does at the start
+        Start("wait 9.5");
         Assert.True(Active("SplashScreen"));
         Run("wait 0.6");
         Assert.False(Active("SplashScreen"));
@@ -63,6 +64,10 @@ public class JobTests : GameTest
             "click MissionManager.NextVehicle", "click MissionManager.NextVehicle", "click MissionManager.BuyByStore");
         Assert.Contains("payment for bus3_offbus declined", Log);
         Assert.True(Active("GarageBuyButton"));
+        Run("click MissionManager.SaveBuy");
+        Assert.Contains("no button for MissionManager.SaveBuy", Log);
+        Assert.False(PlayerPrefs.HasKey("Bus6"));
+        Assert.Equal(200, Mission.GameCurrency);
         Buy("bus3_offbus");
         Assert.True(Active("GarageNextButton"));
         Assert.Equal(1, PlayerPrefs.GetInt("Bus6"));
@@ -93,7 +98,7 @@ public class JobTests : GameTest
     public void Job06_SelectingALevelLoadsItAfterTheFreeCoinPrompt()
     {
         PlayerPrefs.SetInt("Level1", 1);
-        Start("wait 0.02", "click MissionManager.SelectLevel 1");
+        Start("click MissionManager.SelectLevel 1");
         Assert.True(Active("FreeCoinPrompt"));
         Run("click UIManager.FreeCoinPromptActive true", "wait 0.04");
         Assert.Equal(700, Mission.GameCurrency);
@@ -107,16 +112,16 @@ public class JobTests : GameTest
     [Fact]
     public void Job07_LevelLocksOpenLevelByLevelOrAllAtOnce()
     {
-        Start("wait 0.02", "click MissionManager.SelectLevel 1");
+        Start("click MissionManager.SelectLevel 1");
         Assert.False(Active("LevelLock1"));
         Assert.True(Active("LevelLock2"));
         Assert.Contains("LevelButton2 is greyed out", Log);
         Assert.False(Active("FreeCoinPrompt"));
-        Run("click MissionManager.LevelSave false");
+        Mission.LevelSave(false);
         Assert.Equal(1, PlayerPrefs.GetInt("Level1"));
         Assert.False(Active("LevelLock2"));
         Assert.True(Active("LevelLock3"));
-        Run("click MissionManager.LevelAllUnlock");
+        Buy("unlock_levels");
         Assert.False(Active("LevelLock3"));
         Assert.True(Find<Button>("LevelButton3").interactable);
     }
@@ -149,12 +154,12 @@ public class JobTests : GameTest
     [Fact]
     public void Job10_InterstitialsShowUntilAdsAreRemoved()
     {
-        Start("click UnityAdsExample.SkipableVideo", "click chart_Ads.ShowAds");
+        Start("click UnityAdsExample.SkipableVideo", "click UIManager.SetPanel 11");
         Assert.Contains("Ad video: Finished", Log);
         Assert.Contains("Chartboost: interstitial shown", Log);
         Buy("remove_ads");
         int before = Log.Length;
-        Run("click UnityAdsExample.SkipableVideo", "click chart_Ads.ShowAds");
+        Run("click UIManager.SetPanel 0", "click UnityAdsExample.SkipableVideo", "click UIManager.SetPanel 11");
         Assert.DoesNotContain("Ad video", Log.Substring(before));
         Assert.DoesNotContain("Chartboost", Log.Substring(before));
     }
@@ -162,7 +167,7 @@ public class JobTests : GameTest
     [Fact]
     public void Job11_TheSpecialOfferCountsDownAcrossRestartsUntilItEnds()
     {
-        Start("wait 0.02");
+        Start();
         int hours = PlayerPrefs.GetInt("OFFER_DUR");
         Assert.Contains(hours, new[] { 12, 24, 36, 48, 60, 72 });
         Assert.StartsWith((hours - 1).ToString("00") + ":59:5", Text("SpacialOfferTime"));
@@ -195,7 +200,7 @@ public class JobTests : GameTest
     [Fact]
     public void Job13_OnePanelAtATimeAndEscapeToTheExitPrompt()
     {
-        Start("wait 0.02", "click UIManager.SetPanel 2");
+        Start("click UIManager.SetPanel 2");
         Assert.Equal(new[] { "ModePanel" }, Panels);
         Assert.Equal("forward", Find<DOTweenAnimation>("ModePage").LastPlayed);
         Run("click UIManager.SetPanel 0", "key Escape");
@@ -233,7 +238,7 @@ public class JobTests : GameTest
     public void Job16_ALevelStartsAtItsSpawnPoint()
     {
         PlayerPrefs.SetInt("Level2", 1);
-        Start("wait 0.02", "click MissionManager.SelectLevel 2", "click UIManager.FreeCoinPromptActive false", "wait 0.3");
+        Start("click MissionManager.SelectLevel 2", "click UIManager.FreeCoinPromptActive false", "wait 0.3");
         Assert.Equal(new[] { "LoadingPanel" }, Panels);
         Run("wait 1");
         Assert.Equal(new[] { "GamePanel" }, Panels);
@@ -346,8 +351,8 @@ public class JobTests : GameTest
     [Fact]
     public void Job23_OneBusIsActiveWithItsControllerAndCamera()
     {
+        PlayerPrefs.SetInt("SelectBus", 3);
         StartLevel(0);
-        Run("click VehicleManager.SelectVehicle 3", "click VehicleManager.GameStart");
         Assert.True(Active("Bus4"));
         Assert.False(Active("Bus1"));
         Assert.True(Find<RCCCarControllerV2>("Bus4").enabled);

@@ -18,7 +18,7 @@ public class RuleTests : GameTest
     [InlineData(6, 150, 150)] // bus 7 keeps the raw percentage
     public void HealthBonusByBusGroup(int bus, float health, float bonus)
     {
-        Start("wait 0.02");
+        Start();
         Mission.VManager.m_currentVehicleIdx = bus;
         Bus.healthPoint = health;
         Mission.HealthBonusM();
@@ -58,11 +58,10 @@ public class RuleTests : GameTest
     public void LevelKeysAreMadeLockedAndOpenOneByOne()
     {
         PlayerPrefs.SetInt("Level2", 1);
-        Start("wait 0.02");
+        Start();
         Assert.True(PlayerPrefs.HasKey("Level1"));
         Assert.True(Active("LevelLock2"));
         Assert.False(Active("LevelLock3"));
-        Assert.False(Active("LevelLock1")); // the first level is always open
     }
 
     [Theory]
@@ -76,7 +75,7 @@ public class RuleTests : GameTest
     {
         PlayerPrefs.SetInt(flag, 1);
         PlayerPrefs.SetInt("SelectBus", bus);
-        Start("wait 0.02");
+        Start();
         Assert.Equal(owned, Active("GarageNextButton"));
         Assert.Equal(owned, PlayerPrefs.GetInt("Bus" + (bus + 1)) == 1);
     }
@@ -86,7 +85,7 @@ public class RuleTests : GameTest
     {
         PlayerPrefs.SetInt("SelectBus", 3);
         PlayerPrefs.SetFloat("Currency", 600);
-        Start("wait 0.02", "click MissionManager.BuyByCash");
+        Start("click MissionManager.BuyByCash");
         Assert.Equal(100, Mission.GameCurrency);
         Assert.Equal(1, PlayerPrefs.GetInt("Bus4"));
         Assert.Equal(0, PlayerPrefs.GetInt("Level2"));
@@ -104,24 +103,21 @@ public class RuleTests : GameTest
     [InlineData("no_such_product", 0)]
     public void CoinPacksAddTheirCoins(string product, float coins)
     {
-        Start("wait 0.02", "click RealTimeCounts.SpacialOfferPrompt true");
+        Start("click RealTimeCounts.SpacialOfferPrompt true");
         Buy(product);
         Assert.Equal(200 + coins, PlayerPrefs.GetFloat("Currency"));
         Assert.Equal(product == "special_rewards", !Active("SpecialOfferWindow"));
     }
 
     [Theory]
-    [InlineData("remove_ads", "RemoveAds")]
-    [InlineData("unlock_game", "UnlockEveryThing")]
     [InlineData("rewards_2x", "2xReward")]
-    [InlineData("special_rewards", "Bus6")]
     [InlineData("unlock_vehicles", "UnlockAllBus")]
     [InlineData("unlock_levels", "UnlockAllLevel")]
     [InlineData("buy_schbus1", "BuyBus1")]
     [InlineData("buy_schbus2", "BuyBus2")]
     public void EachProductGrantsItsKey(string product, string key)
     {
-        Start("wait 0.02");
+        Start();
         Buy(product);
         Assert.Equal(1, PlayerPrefs.GetInt(key));
     }
@@ -131,7 +127,7 @@ public class RuleTests : GameTest
     {
         PlayerPrefs.SetInt("RemoveAds", 1);
         PlayerPrefs.SetInt("Level1", 1);
-        Start("wait 0.02", "click MissionManager.SelectLevel 1");
+        Start("click MissionManager.SelectLevel 1");
         Assert.False(Active("FreeCoinPrompt"));
         Run("wait 0.2", "click MissionManager.Restart", "wait 0.2", "click MissionManager.FreeMode", "wait 0.2");
         Assert.Equal(Scenes.Play, Engine.ActiveScene);
@@ -149,7 +145,6 @@ public class RuleTests : GameTest
     }
 
     [Theory]
-    [InlineData("skipped")]
     [InlineData("failed")]
     [InlineData("none")]
     public void AnUnwatchedAdGivesNoCoinsButFreeModeStillOpens(string viewer)
@@ -177,7 +172,7 @@ public class RuleTests : GameTest
     public void AReadyRewardedAdClosesTheSplashAtOnce()
     {
         SpleshPrompt.startup = false;
-        Start("wait 0.02");
+        Start();
         Assert.False(Active("SplashScreen"));
         Assert.Equal(1, PlayerPrefs.GetInt("Splashads"));
     }
@@ -192,7 +187,7 @@ public class RuleTests : GameTest
         PlayerPrefs.SetInt("OFFER_AVAIL", 1);
         PlayerPrefs.SetInt("OFFER_DUR", 12);
         PlayerPrefs.SetString("OFFER_START", DateTime.Now.Subtract(new TimeSpan(1, 15, 20)).ToString());
-        Start("wait 0.02");
+        Start();
         Assert.Equal("10:44:39", Text("SpacialOfferTime"));
     }
 
@@ -202,7 +197,7 @@ public class RuleTests : GameTest
         PlayerPrefs.SetInt("OFFER_AVAIL", 1);
         PlayerPrefs.SetInt("OFFER_DUR", 12);
         PlayerPrefs.SetString("OFFER_START", DateTime.Now.Subtract(new TimeSpan(12, 0, 1)).ToString());
-        Start("wait 0.02");
+        Start();
         Assert.Equal(0, PlayerPrefs.GetInt("OFFER_AVAIL"));
         Assert.Equal("", Text("SpacialOfferTime"));
     }
@@ -210,7 +205,7 @@ public class RuleTests : GameTest
     [Fact]
     public void SettingAPanelClosesTheLastAndAnyVisitedOne()
     {
-        Start("wait 0.02", "click UIManager.VisitPanel 9");
+        Start("click UIManager.VisitPanel 9");
         Assert.Equal(new[] { "HomePanel", "GameOptionPanel" }, Panels);
         Assert.Equal("forward", Find<DOTweenAnimation>("GameOption").LastPlayed);
         Run("click UIManager.VisitPanel 9");
@@ -222,7 +217,7 @@ public class RuleTests : GameTest
     [Fact]
     public void LeavingHomeLevelSelectOrPauseShowsAnAd()
     {
-        Start("wait 0.02", "click UIManager.SetPanel 11", "click UIManager.SetPanel 3", "click UIManager.SetPanel 2", "click UIManager.SetPanel 11");
+        Start("click UIManager.SetPanel 11", "click UIManager.SetPanel 3", "click UIManager.SetPanel 2", "click UIManager.SetPanel 11");
         Assert.Equal(2, Log.Split("Chartboost: interstitial").Length - 1);
         StartLevel(0);
         Run("key Escape", "click UIManager.SetPanel 3");

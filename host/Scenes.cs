@@ -29,9 +29,7 @@ public static class Scenes
         "MissionManager.LastPointUpdate", "MissionManager.PassangerBoardOn", "MissionManager.SetGear", "MissionManager.PlayHorn",
         "MissionManager.SoundTurn true false", "MissionManager.MusicTurn true false", "MissionManager.ResetSaveData",
         "MissionManager.CrossButton", "MissionManager.ModeClick", "MissionManager.ActivateBus", "MissionManager.Unload",
-        "UIManager.SetPanel 0 1 2 3 4 5 6 7 8 9 10 11 12 13 14 15 16 17 18 19 20 21 22",
         "UIManager.SetPanel GamePanel Pause Complete Loading Crashed Labourkill Passkill Comfort Escape Escape1 Info GameOption Spacial Pick DoorOpen Drop DoorClose DropBoard Boarded",
-        "UIManager.VisitPanel 0 1 2 3 4 5 6 7 8 9 10 11 12 13 14 15 16 17 18 19 20 21 22",
         "UIManager.SetControls", "UIManager.SetControls 0 1", "UIManager.FreeCoinPromptActive true false",
         "UIManager.IAPSuccessState false", "UIManager.EarnPromptState false", "UIManager.EarnFreeState true false",
         "UIManager.NoAdPromptActive", "Purchaser.RestorePurchases", "UnityAdsExample.buttonIndexShow 0 1 2 3 4 5 6",
@@ -80,6 +78,10 @@ public static class Scenes
         else
         {
             BuildPlay(mission);
+        }
+        for (int i = 0; i < PanelNames.Length; i++)
+        {
+            WireTaps("UIManager.SetPanel " + i, "UIManager.VisitPanel " + i);
         }
         for (int i = 1; i <= 15; i++)
         {

@@ -648,14 +648,13 @@ public class MissionManager : MonoBehaviour
     }
 
     /// <summary>
-    /// LevelNum goes down before the check, so from level 1 it ends at 0 without reloading.
+    /// Goes back one level; the first level (LevelNum 0) has none before it.
     /// </summary>
     public void PrevLevel()
     {
-        LevelNum -= 1;
         if (LevelNum >= 1)
         {
-            SelectLevel(LevelNum);
+            SelectLevel(LevelNum - 1);
         }
     }
     #endregion
@@ -1252,8 +1251,7 @@ public class MissionManager : MonoBehaviour
         {
             PlayerIns.GetComponent<ManagerOnTruck>().ComfortBar = PlayerIns.GetComponent<ManagerOnTruck>().MaxComfort / 2;
         }
-        // The comfort slider is fed the health value here, not ComfortBar.
-        UIManager.Instance.ComfortBar.value = PlayerIns.GetComponent<ManagerOnTruck>().healthPoint;
+        UIManager.Instance.ComfortBar.value = PlayerIns.GetComponent<ManagerOnTruck>().ComfortBar;
         resetInput();
 
         PlayerIns.transform.position = LastPosition.gameObject.transform.position;
@@ -1411,15 +1409,15 @@ public class MissionManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Doubles TotalCash, adds that doubled amount to the currency and saves it. The button is
-    /// disabled first, so one completion can only be doubled once. LevelCompleteData turns it back
-    /// on. With TotalCash 255, another 510 is added on top of the 255 already credited.
+    /// Adds TotalCash to the currency once more, so the reward is doubled, and saves it. The button
+    /// is disabled first, so one completion can only be doubled once. LevelCompleteData turns it
+    /// back on. With TotalCash 255, another 255 is added and the text shows "510 X 2".
     /// </summary>
     public void DoubleReward()
     {//Ads For 2X Reward
         UIManager.Instance.IAPButtonsObject[16].GetComponent<Button>().interactable = false;
-        TotalCash = TotalCash * 2;
         GameCurrency = GameCurrency + TotalCash;
+        TotalCash = TotalCash * 2;
         UIManager.Instance.TotalCash.text = string.Format("{0} X 2", TotalCash);
         UpdateCurrency();
     }

@@ -100,7 +100,7 @@ public class SObjController : MonoBehaviour
 
         if (other.name == "Follow" || other.GetComponent<TriggerNext>())
         {
-            if (other.GetComponent<TriggerNext>().Next != null || other.GetComponent<TriggerNext>().Next)
+            if (other.GetComponent<TriggerNext>() && (other.GetComponent<TriggerNext>().Next != null || other.GetComponent<TriggerNext>().Next))
             {
                 target = other.GetComponent<TriggerNext>().Next.transform;
             }

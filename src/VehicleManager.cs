@@ -45,19 +45,17 @@ public class VehicleManager : MonoBehaviour
 
     public void SelectVehicle(int vehicleIdx)
     {
-        // An index equal to the count passes this check.
-        if (vehicleIdx > vehicles.Count)
+        if (vehicleIdx >= vehicles.Count)
         {
             return;
         }
         if (vehicleIdx >= 0)
         {
-            // The camera and controller go to the vehicle selected before this call; the new index
-            // is only stored afterwards.
+            // The vehicle selected before gives up its controller; only a valid index is stored.
+            VehicleRef[m_currentVehicleIdx].GetComponent<RCCCarControllerV2>().enabled = false;
+            m_currentVehicleIdx = vehicleIdx;
             ManageCamera.target = vehicles[m_currentVehicleIdx].transform;
             VehicleRef[m_currentVehicleIdx].GetComponent<RCCCarControllerV2>().enabled = true;
         }
-
-        m_currentVehicleIdx = vehicleIdx;
     }
 }

@@ -313,9 +313,11 @@ public class JobTests : GameTest
         Assert.Equal(Find("SpawnPoint2").transform.position, Find("Bus1").transform.position);
         Run("move Bus1 0 0 0", "click MissionManager.Retry", "wait 1.2");
         Assert.Equal(Find("SpawnPoint2").transform.position, Find("Bus1").transform.position);
+        Run("click MissionManager.PrevLevel", "wait 1.2");
+        Assert.Equal("LEVEL 01", Text("LevelText"));
         Run("click MissionManager.PrevLevel");
         Assert.Equal(0, Mission.LevelNum);
-        Assert.Equal(1, PlayerPrefs.GetInt("StartLevel"));
+        Assert.Equal(0, PlayerPrefs.GetInt("StartLevel"));
         Run("click MissionManager.Restart", "wait 0.5");
         Assert.Equal(Scenes.Home, Engine.ActiveScene);
         Run("click MissionManager.LoadGarage", "wait 0.5");
@@ -344,7 +346,7 @@ public class JobTests : GameTest
         Run("click MissionManager.DoubleReward", "click MissionManager.DoubleReward");
         Assert.Contains("IAPButton16 is greyed out", Log);
         Assert.Equal("550 X 2", Text("TotalCash"));
-        Assert.Equal(1025, Mission.GameCurrency);
+        Assert.Equal(750, Mission.GameCurrency);
         Assert.False(Find<Button>("IAPButton16").interactable);
     }
 

@@ -141,7 +141,7 @@ public class RuleTests : GameTest
         PlayerPrefs.SetInt("2xReward", 1);
         StartLevel(0);
         CompleteMission();
-        Assert.Equal(1025, Mission.GameCurrency);
+        Assert.Equal(750, Mission.GameCurrency);
     }
 
     [Theory]
@@ -261,6 +261,33 @@ public class RuleTests : GameTest
         Assert.False(Bus.DoorOn);
         Assert.False(Find<Rigidbody>("Bus1").isKinematic);
         Assert.Equal(5, Find<TriggerNext>("Follow3").Passanger.Count);
+    }
+
+    [Fact]
+    public void SelectingAnotherBusHandsItTheCameraAndControllerAndIgnoresABadIndex()
+    {
+        StartLevel(0);
+        Mission.VManager.SelectVehicle(3);
+        Assert.Equal(Find("Bus4").transform, RCCCamManager1.Instance.target);
+        Assert.True(Find<RCCCarControllerV2>("Bus4").enabled);
+        Assert.False(Find<RCCCarControllerV2>("Bus1").enabled);
+        Mission.VManager.SelectVehicle(7);
+        Mission.VManager.SelectVehicle(-1);
+        Mission.VManager.GameStart();
+        Assert.True(Active("Bus4"));
+    }
+
+    [Fact]
+    public void APassengerInAFollowTriggerWithNoWaypointRidesOnIt()
+    {
+        StartLevel(0);
+        Run("move Bus1 0 0 30");
+        Transform passanger = Find("Passanger(Clone)").transform;
+        GameObject follow = new GameObject("Follow");
+        follow.transform.position = passanger.position;
+        follow.AddComponent<BoxCollider>();
+        Run("wait 0.02");
+        Assert.Equal(follow.transform, passanger.parent);
     }
 
     [Fact]

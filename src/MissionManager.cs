@@ -186,7 +186,7 @@ public class MissionManager : MonoBehaviour
     /// </summary>
     void SelectBus(int num)
     {
-        PlayerRefrence(VManager.vehicles[VManager.m_currentVehicleIdx].gameObject);
+        PlayerRefrence(VManager.vehicles[VManager.m_currentVehicleIdx]);
         truck = string.Empty;
         if (num == 0)
         {
@@ -567,7 +567,7 @@ public class MissionManager : MonoBehaviour
             StartGame = true;
             VManager.GameStart();
             VManager.SelectVehicle(VManager.m_currentVehicleIdx);
-            PlayerIns = VManager.vehicles[VManager.m_currentVehicleIdx].gameObject;
+            PlayerIns = VManager.vehicles[VManager.m_currentVehicleIdx];
             if (PlayerIns.activeInHierarchy != true)
             {
                 PlayerIns.SetActive(true);
@@ -579,15 +579,15 @@ public class MissionManager : MonoBehaviour
             {//Free Mode On
                 PlayerIns.transform.position = SpawnPoint[0].transform.position;
                 PlayerIns.transform.rotation = SpawnPoint[0].transform.rotation;
-                LastPosition.gameObject.transform.position = SpawnPoint[0].transform.position;
-                LastPosition.gameObject.transform.rotation = SpawnPoint[0].transform.rotation;
+                LastPosition.transform.position = SpawnPoint[0].transform.position;
+                LastPosition.transform.rotation = SpawnPoint[0].transform.rotation;
             }
             else
             {
                 PlayerIns.transform.position = SpawnPoint[LevelNum].transform.position;
                 PlayerIns.transform.rotation = SpawnPoint[LevelNum].transform.rotation;
-                LastPosition.gameObject.transform.position = SpawnPoint[LevelNum].transform.position;
-                LastPosition.gameObject.transform.rotation = SpawnPoint[LevelNum].transform.rotation;
+                LastPosition.transform.position = SpawnPoint[LevelNum].transform.position;
+                LastPosition.transform.rotation = SpawnPoint[LevelNum].transform.rotation;
                 // Start MIssion Fucntion
                 DDropObject();//--Drop Wherehouse Asset
             }
@@ -1161,8 +1161,8 @@ public class MissionManager : MonoBehaviour
 
         // In free mode LevelNum may point past the free-mode spawn point. Any index used here
         // still has to exist in SpawnPoint.
-        LastPosition.gameObject.transform.position = SpawnPoint[LevelNum].transform.position;
-        LastPosition.gameObject.transform.rotation = SpawnPoint[LevelNum].transform.rotation;
+        LastPosition.transform.position = SpawnPoint[LevelNum].transform.position;
+        LastPosition.transform.rotation = SpawnPoint[LevelNum].transform.rotation;
         RCCCamManager1.Instance.cameraChangeCount = 7;
         RCCCamManager1.Instance.ChangeCamera();
 
@@ -1254,8 +1254,8 @@ public class MissionManager : MonoBehaviour
         UIManager.Instance.ComfortBar.value = PlayerIns.GetComponent<ManagerOnTruck>().ComfortBar;
         resetInput();
 
-        PlayerIns.transform.position = LastPosition.gameObject.transform.position;
-        PlayerIns.transform.rotation = LastPosition.gameObject.transform.rotation;
+        PlayerIns.transform.position = LastPosition.transform.position;
+        PlayerIns.transform.rotation = LastPosition.transform.rotation;
         PlayerIns.GetComponent<Rigidbody>().velocity = Vector3.zero;
 
         // The bus is kept still for 0.5 s after the teleport before FreezeBus lets physics run
@@ -1856,8 +1856,8 @@ public class MissionManager : MonoBehaviour
         Time.timeScale = 1;
         resetInput();
         MissionActive = true;
-        PlayerIns.transform.position = LastPosition.gameObject.transform.position;
-        PlayerIns.transform.rotation = LastPosition.gameObject.transform.rotation;
+        PlayerIns.transform.position = LastPosition.transform.position;
+        PlayerIns.transform.rotation = LastPosition.transform.rotation;
         PlayerIns.GetComponent<Rigidbody>().velocity = Vector3.zero;
         PlayerIns.GetComponent<Rigidbody>().isKinematic = true;
         Invoke("FreezeBus", 0.5f);

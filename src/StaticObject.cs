@@ -17,14 +17,14 @@ public class StaticObject : MonoBehaviour
     {
         PrefRef = Instantiate(StaticPref);
 
-        if (PrefRef.gameObject.isStatic)
+        if (PrefRef.isStatic)
         {
-            Debug.Log("Static = " + PrefRef.gameObject.isStatic);
+            Debug.Log("Static = " + PrefRef.isStatic);
         }
         else
         {
-            PrefRef.gameObject.isStatic = true;
-            Debug.Log("Static = " + PrefRef.gameObject.isStatic);
+            PrefRef.isStatic = true;
+            Debug.Log("Static = " + PrefRef.isStatic);
         }
 
         for (int i = 0; i < PrefRef.transform.childCount; i++)

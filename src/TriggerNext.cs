@@ -53,8 +53,8 @@ public class TriggerNext : MonoBehaviour
                     Passanger.Add(other.gameObject);
                     Passanger[Passanger.Count - 1].GetComponent<SObjController>().target
                         = SittingPosition[Passanger.Count - 1].transform;
-                    Passanger[Passanger.Count - 1].gameObject.transform.position = SittingPosition[Passanger.Count - 1].transform.position;
-                    Passanger[Passanger.Count - 1].gameObject.transform.rotation = SittingPosition[Passanger.Count - 1].transform.rotation;
+                    Passanger[Passanger.Count - 1].transform.position = SittingPosition[Passanger.Count - 1].transform.position;
+                    Passanger[Passanger.Count - 1].transform.rotation = SittingPosition[Passanger.Count - 1].transform.rotation;
                     Passanger[Passanger.Count - 1].GetComponent<SinglePlayer>().ClipNum = 4;
 
                 }
@@ -62,8 +62,8 @@ public class TriggerNext : MonoBehaviour
                 {
                     Passanger.Clear();
                     Passanger.Add(other.gameObject);
-                    Passanger[Passanger.Count - 1].gameObject.transform.position = SittingPosition[Passanger.Count - 1].transform.position;
-                    Passanger[Passanger.Count - 1].gameObject.transform.rotation = SittingPosition[Passanger.Count - 1].transform.rotation;
+                    Passanger[Passanger.Count - 1].transform.position = SittingPosition[Passanger.Count - 1].transform.position;
+                    Passanger[Passanger.Count - 1].transform.rotation = SittingPosition[Passanger.Count - 1].transform.rotation;
                 }
                 if (MissionManager.instance.PlayerIns.GetComponent<ManagerOnTruck>().AutoDoor
                     && !MissionManager.instance.PlayerIns.GetComponent<ManagerOnTruck>().DoorOn

@@ -382,10 +382,10 @@ public class UIManager : MonoBehaviour
 
                 if (!PauseOption[0].gameObject.activeInHierarchy &&
                 !CompletePage[0].gameObject.activeInHierarchy &&
-                !PanelList[16].gameObject.activeInHierarchy &&
-                !PanelList[12].gameObject.activeInHierarchy &&
-                !PanelList[13].gameObject.activeInHierarchy &&
-                !PanelList[21].gameObject.activeInHierarchy
+                !PanelList[16].activeInHierarchy &&
+                !PanelList[12].activeInHierarchy &&
+                !PanelList[13].activeInHierarchy &&
+                !PanelList[21].activeInHierarchy
 
                 )
                 {
@@ -488,7 +488,7 @@ public class UIManager : MonoBehaviour
             ControlSelect[0].Second.SetActive(false);
 
             if (!MissionManager.instance
-                .VManager.vehicles[MissionManager.instance.VManager.m_currentVehicleIdx].gameObject
+                .VManager.vehicles[MissionManager.instance.VManager.m_currentVehicleIdx]
                 .GetComponent<ManagerOnTruck>().TempTest)
             {
                 ControlSelect[1].First.SetActive(true);
@@ -514,7 +514,7 @@ public class UIManager : MonoBehaviour
             ControlSelect[0].Second.SetActive(true);
 
             if (!MissionManager.instance
-                .VManager.vehicles[MissionManager.instance.VManager.m_currentVehicleIdx].gameObject
+                .VManager.vehicles[MissionManager.instance.VManager.m_currentVehicleIdx]
                 .GetComponent<ManagerOnTruck>().TempTest)
             {
                 ControlSelect[1].First.SetActive(false);

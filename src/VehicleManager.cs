@@ -28,18 +28,18 @@ public class VehicleManager : MonoBehaviour
         {
             foreach (RCCCarControllerV2 item in VehicleRef)
             {
-                item.GetComponent<RCCCarControllerV2>().enabled = false;
+                item.enabled = false;
             }
             foreach (GameObject item in vehicles)
             {
-                item.gameObject.SetActive(false);
+                item.SetActive(false);
             }
 
             vehicles[m_currentVehicleIdx].SetActive(true);
 
             ManageCamera.target = vehicles[m_currentVehicleIdx].transform;
 
-            VehicleRef[m_currentVehicleIdx].GetComponent<RCCCarControllerV2>().enabled = true;
+            VehicleRef[m_currentVehicleIdx].enabled = true;
         }
     }
 
@@ -52,10 +52,10 @@ public class VehicleManager : MonoBehaviour
         if (vehicleIdx >= 0)
         {
             // The vehicle selected before gives up its controller; only a valid index is stored.
-            VehicleRef[m_currentVehicleIdx].GetComponent<RCCCarControllerV2>().enabled = false;
+            VehicleRef[m_currentVehicleIdx].enabled = false;
             m_currentVehicleIdx = vehicleIdx;
             ManageCamera.target = vehicles[m_currentVehicleIdx].transform;
-            VehicleRef[m_currentVehicleIdx].GetComponent<RCCCarControllerV2>().enabled = true;
+            VehicleRef[m_currentVehicleIdx].enabled = true;
         }
     }
 }

@@ -1346,8 +1346,7 @@ public class MissionManager : MonoBehaviour
     /// </summary>
     public void SpawnObject(GameObject Obj, Transform TargetTransform)
     {
-        GameObject FireBall = Instantiate(Obj, TargetTransform.position, TargetTransform.rotation);
-        UsedList.Add(FireBall);
+        UsedList.Add(Instantiate(Obj, TargetTransform.position, TargetTransform.rotation));
     }
     public void RemoveObject()
     {

@@ -58,10 +58,10 @@ public class WaypointsContainer : MonoBehaviour
         if (ForAnimation)
         {
             // The Rigidbody is kinematic and has no gravity, so physics never moves the container.
-            Rigidbody ref1 = gameObject.AddComponent<Rigidbody>();
+            Rigidbody body = gameObject.AddComponent<Rigidbody>();
 
-            ref1.isKinematic = true;
-            ref1.useGravity = false;
+            body.isKinematic = true;
+            body.useGravity = false;
         }
     }
 

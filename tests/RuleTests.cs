@@ -1,4 +1,4 @@
-// The rules, branches and error paths that the jobs rest on.
+// The rules, branches and error paths that the game rests on.
 using System;
 using System.Linq;
 using System.Threading;

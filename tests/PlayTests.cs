@@ -1,14 +1,14 @@
-// One short test for each job of the game, played as the player does through the host.
+// One short test for each thing the game does, played as the player does through the host.
 using System.Text.RegularExpressions;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class JobTests : GameTest
+public class PlayTests : GameTest
 {
     [Fact]
-    public void Job01_SplashShowsOnceARunAndClosesAfterTenSeconds()
+    public void SplashShowsOnceARunAndClosesAfterTenSeconds()
     {
         SpleshPrompt.startup = false;
         Commands.SetViewer("none"); //--As "--ad none" does at the start
@@ -23,7 +23,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job02_GarageBrowsingShowsEachBus()
+    public void GarageBrowsingShowsEachBus()
     {
         Start("click MissionManager.ActivateBus", "click MissionManager.PrevVehicle");
         Assert.False(Find<Button>("PrevPageButton").interactable);
@@ -45,7 +45,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job03_BuyingABusWithCoinsTakesThePrice()
+    public void BuyingABusWithCoinsTakesThePrice()
     {
         Start("click MissionManager.NextVehicle", "click MissionManager.NextVehicle", "click MissionManager.NextVehicle", "click MissionManager.BuyByCash");
         Assert.True(Active("EarnPrompt"));
@@ -58,7 +58,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job04_BuyingABusInTheStoreGrantsItOnlyWhenPaid()
+    public void BuyingABusInTheStoreGrantsItOnlyWhenPaid()
     {
         Start("click MissionManager.NextVehicle", "click MissionManager.NextVehicle", "click MissionManager.NextVehicle",
             "click MissionManager.NextVehicle", "click MissionManager.NextVehicle", "click MissionManager.BuyByStore");
@@ -75,7 +75,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job05_InAppPurchasesGrantAndGreyTheirButtons()
+    public void InAppPurchasesGrantAndGreyTheirButtons()
     {
         Start("click Purchaser.BuyCoins7");
         Assert.Contains("payment for remove_ads declined", Log);
@@ -95,7 +95,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job06_SelectingALevelLoadsItAfterTheFreeCoinPrompt()
+    public void SelectingALevelLoadsItAfterTheFreeCoinPrompt()
     {
         PlayerPrefs.SetInt("Level1", 1);
         Start("click MissionManager.SelectLevel 1");
@@ -110,7 +110,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job07_LevelLocksOpenLevelByLevelOrAllAtOnce()
+    public void LevelLocksOpenLevelByLevelOrAllAtOnce()
     {
         Start("click MissionManager.SelectLevel 1");
         Assert.False(Active("LevelLock1"));
@@ -127,7 +127,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job08_FreeModeLoadsEveryLevelAfterAnAd()
+    public void FreeModeLoadsEveryLevelAfterAnAd()
     {
         Start("click MissionManager.FreeMode");
         Assert.Contains("Ad rewardedVideo: Finished", Log);
@@ -140,7 +140,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job09_ARewardedAdGivesItsRewardOnlyWhenWatched()
+    public void ARewardedAdGivesItsRewardOnlyWhenWatched()
     {
         Start("click UnityAdsExample.buttonIndexShow 1");
         Assert.Equal(700, Mission.GameCurrency);
@@ -152,7 +152,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job10_InterstitialsShowUntilAdsAreRemoved()
+    public void InterstitialsShowUntilAdsAreRemoved()
     {
         Start("click UnityAdsExample.SkipableVideo", "click UIManager.SetPanel 11");
         Assert.Contains("Ad video: Finished", Log);
@@ -165,7 +165,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job11_TheSpecialOfferCountsDownAcrossRestartsUntilItEnds()
+    public void TheSpecialOfferCountsDownAcrossRestartsUntilItEnds()
     {
         Start();
         int hours = PlayerPrefs.GetInt("OFFER_DUR");
@@ -182,7 +182,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job12_SettingsSwitchAndAreSaved()
+    public void SettingsSwitchAndAreSaved()
     {
         StartLevel(0);
         Run("click UIManager.SetControls 1");
@@ -198,7 +198,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job13_OnePanelAtATimeAndEscapeToTheExitPrompt()
+    public void OnePanelAtATimeAndEscapeToTheExitPrompt()
     {
         Start("click UIManager.SetPanel 2");
         Assert.Equal(new[] { "ModePanel" }, Panels);
@@ -214,7 +214,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job14_EachFreeCoinLinkPaysOnce()
+    public void EachFreeCoinLinkPaysOnce()
     {
         Start("click UIManager.EarnFreeSubs 2", "click UIManager.EarnFreeSubs 2");
         Assert.Equal(2, Regex.Matches(Log, "OpenURL: https://example.com/earn2").Count);
@@ -222,7 +222,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job15_ResetAndGaragePromptButtons()
+    public void ResetAndGaragePromptButtons()
     {
         Start("click MissionManager.Unload");
         Assert.True(Active("Bus1") && Active("Bus7"));
@@ -235,7 +235,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job16_ALevelStartsAtItsSpawnPoint()
+    public void ALevelStartsAtItsSpawnPoint()
     {
         PlayerPrefs.SetInt("Level2", 1);
         Start("click MissionManager.SelectLevel 2", "click UIManager.FreeCoinPromptActive false", "wait 0.3");
@@ -250,7 +250,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job17_AMissionTakesPassengersToTheDropPoint()
+    public void AMissionTakesPassengersToTheDropPoint()
     {
         StartLevel(0);
         Run("move Bus1 0 0 30");
@@ -271,7 +271,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job18_TimeOutPausesUntilContinueAddsAMinute()
+    public void TimeOutPausesUntilContinueAddsAMinute()
     {
         StartLevel(0);
         Run("move Bus1 0 0 30", "wait 61");
@@ -285,7 +285,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job19_ACrashPausesUntilTheBusIsRevived()
+    public void ACrashPausesUntilTheBusIsRevived()
     {
         StartLevel(0);
         Run("velocity Bus1 -120 0 0", "wait 0.3");
@@ -300,7 +300,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job20_PauseRetryNextPreviousAndRestart()
+    public void PauseRetryNextPreviousAndRestart()
     {
         StartLevel(0);
         Run("key Escape");
@@ -325,7 +325,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job21_SpeedGearAndHorn()
+    public void SpeedGearAndHorn()
     {
         StartLevel(0);
         Run("velocity Bus1 0 0 10", "wait 0.1");
@@ -339,7 +339,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job22_DoubleRewardAddsTheTotalOnceMore()
+    public void DoubleRewardAddsTheTotalOnceMore()
     {
         StartLevel(0);
         CompleteMission();
@@ -351,7 +351,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job23_OneBusIsActiveWithItsControllerAndCamera()
+    public void OneBusIsActiveWithItsControllerAndCamera()
     {
         PlayerPrefs.SetInt("SelectBus", 3);
         StartLevel(0);
@@ -362,7 +362,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job24_TheGarageDoorOpensForTheBus()
+    public void TheGarageDoorOpensForTheBus()
     {
         StartLevel(0);
         Run("velocity Bus1 0 0 -10", "wait 2.6");
@@ -372,7 +372,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job25_TheStaticCopyAndItsChildrenAreStatic()
+    public void TheStaticCopyAndItsChildrenAreStatic()
     {
         StartLevel(0);
         Assert.True(Find("Building(Clone)").isStatic);
@@ -382,7 +382,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job26_PassengerKeysPickThePathAndFollow()
+    public void PassengerKeysPickThePathAndFollow()
     {
         StartLevel(0);
         Run("move Bus1 0 0 30", "key P");
@@ -394,7 +394,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job27_GizmosDrawTheClosestPointAndChainTheRoute()
+    public void GizmosDrawTheClosestPointAndChainTheRoute()
     {
         StartLevel(0);
         Find<TriggerNext>("Follow1").Next = null;
